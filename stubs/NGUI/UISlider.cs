@@ -1,0 +1,11 @@
+// Stand-in for NGUI's UISlider: holds its value, kept within 0 to 1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour {
+	float mValue = 1f;
+
+	public float value {
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}
