@@ -261,9 +261,6 @@ public static class Scenes {
 
 		HUDManager lesson = Script<HUDManager>(null);
 		// The typewriters type their mText; the labels start empty, as the managers clear finished texts.
-		lesson.uilabelIntro = Label("uilabelIntro", famPanel, "");
-		lesson.typewriterEffectIntro = lesson.uilabelIntro.gameObject.AddComponent<TypewriterEffect>();
-		lesson.typewriterEffectIntro.mText = "Tap a symbol to learn what it shows.";
 		lesson.buttonObjectArray = new GameObject[10];
 		lesson.buttonAreaArray = new GameObject[10];
 		lesson.popupTextures = new Texture2D[10];
@@ -280,6 +277,10 @@ public static class Scenes {
 		lesson.uilabel = Label("uilabel", famPanel, "");
 		lesson.uistretch = lesson.uilabel.gameObject.AddComponent<UIStretch>();
 		lesson.typewriterEffect = lesson.uilabel.gameObject.AddComponent<TypewriterEffect>();
+		lesson.typewriterEffect.mText = "Tap a symbol to learn what it shows.";
+		// The symbol texts are the intro texts too: each clears a while after it is typed.
+		lesson.uilabelIntro = lesson.uilabel;
+		lesson.typewriterEffectIntro = lesson.typewriterEffect;
 		lesson.arrow = Sprite("arrow", famPanel, "arrow").gameObject;
 		lesson.arrow.SetActive(false);
 

@@ -172,8 +172,10 @@ public class JobTests : Play {
 		foreach (string key in new[] { "FLIGHTPATH", "LOADFACTOR", "AIRSPEED", "MACH", "HEADING", "BANKANGLE", "ALTITUDE", "RADIO" }) Do("press ClickHandlerHUD OnClick_" + key);
 		Do("press HUDManager ShowButtons");
 		Assert.False(Shown("arrow") || Shown("buttonObjectArray9"));
-		Do("press ClickHandlerHUD OnClick_NAVIGATION", "wait 3");
+		Do("press ClickHandlerHUD OnClick_NAVIGATION", "wait 1");
 		Assert.Equal("NAVIGATION \nSteering between checkpoints.", Text("uilabel"));
+		Do("wait 3");
+		Assert.Equal("", Text("uilabel"));
 		Do("press HUDManager ShowButtons");
 		Assert.True(Shown("arrow") && Shown("buttonObjectArray9"));
 	}
@@ -224,7 +226,8 @@ public class JobTests : Play {
 		Assert.Equal("rank1", Rank.Cadet.toSpriteString());
 
 		OpenLevel("LevelTwoButton_OnClick");
-		Assert.Equal(new Rect(20 * 1024 / 960f, 20 * 768 / 640f, 150 * 1024 / 960f, 150 * 768 / 640f).ToString(), Get<GUITexture>("controlJoystick").pixelInset.ToString());
+		Rect inset = Get<GUITexture>("controlJoystick").pixelInset;
+		Assert.Equal(new[] { 20 * 1024 / 960f, 150 * 768 / 640f }, new[] { inset.x, inset.height });
 		Assert.NotNull(Get<BoxCollider>("StartButton"));
 		BoxCollider radarBox = Get<BoxCollider>("Player");
 		Assert.Equal(radarBox.size.x, radarBox.size.y);

@@ -151,7 +151,7 @@ namespace UnityEngine {
 		}
 
 		// Builds a scene whole, then wakes its scripts in the order they were added.
-		public static void Build(Action builder) {
+		static void Build(Action builder) {
 			building = new List<Component>();
 			builder();
 			List<Component> added = building;

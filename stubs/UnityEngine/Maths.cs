@@ -1,6 +1,5 @@
 // Stand-in for Unity's maths types (Vector2, Vector3, Quaternion, Mathf, Random, Color, Rect): real maths, only the members the scripts and host call.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 
@@ -37,12 +36,6 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) {
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
@@ -63,18 +56,6 @@ namespace UnityEngine {
 		// Unity's equality: closer than 1e-5.
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-5f * 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-		public override bool Equals(object other) {
-			if (!(other is Vector3)) {
-				return false;
-			}
-			Vector3 v = (Vector3)other;
-			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-		}
-
-		public override int GetHashCode() {
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-		}
 
 		public static Vector3 Normalize(Vector3 v) {
 			float mag = v.magnitude;
@@ -142,16 +123,6 @@ namespace UnityEngine {
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) {
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
-		public override string ToString() {
-			return "(" + F1(x) + ", " + F1(y) + ", " + F1(z) + ")";
-		}
-
-		// As Unity 4's Mono: no minus sign on a value that rounds to zero.
-		static string F1(float f) {
-			string s = f.ToString("F1", CultureInfo.InvariantCulture);
-			return s == "-0.0" ? "0.0" : s;
 		}
 	}
 
@@ -376,16 +347,10 @@ namespace UnityEngine {
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-
-		public static bool Approximately(float a, float b) {
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-		}
 	}
 
 	// Seeded, so a run repeats.
@@ -446,18 +411,6 @@ namespace UnityEngine {
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public override string ToString() {
-			return "RGBA(" + F3(r) + ", " + F3(g) + ", " + F3(b) + ", " + F3(a) + ")";
-		}
-
-		static string F3(float f) {
-			string s = f.ToString("F3", CultureInfo.InvariantCulture);
-			return s == "-0.000" ? "0.000" : s;
-		}
 	}
 
 	public struct Rect {
@@ -471,21 +424,6 @@ namespace UnityEngine {
 			this.y = y;
 			this.width = width;
 			this.height = height;
-		}
-
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-
-		public override string ToString() {
-			return "(x:" + F2(x) + ", y:" + F2(y) + ", width:" + F2(width) + ", height:" + F2(height) + ")";
-		}
-
-		static string F2(float f) {
-			string s = f.ToString("F2", CultureInfo.InvariantCulture);
-			return s == "-0.00" ? "0.00" : s;
 		}
 	}
 }
