@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the jobs rest on. Jets held by OnPauseGame stop firing, so a level can run out of time.
 public class RuleTests : Play {
 	[Fact]
 	public void RanksGoByTimeOnLevelsOneAndTwoAndByScoreOnLevelThree() {
@@ -105,7 +105,10 @@ public class RuleTests : Play {
 		Assert.True(Shown("pausedGamePanel") && !Shown("gameUIPanel") && !Shown("Dual Joysticks"));
 		Assert.Equal(countdown, Get<UILabel>("timeLabel").text);
 		Assert.DoesNotContain(Host.Screen(), line => line.StartsWith("radar blip"));
-		Do("press GamePopupControl OnUnpauseGame", "wait 177");
+		Do("press GamePopupControl OnUnpauseGame");
+		EnemyManager.Instance.OnPauseGame();
+		Do("wait 180");
+		Assert.Equal("00:00", Text("timeLabel"));
 		Assert.True(Shown("levelFailedPanel"));
 		Assert.Equal("# of KILLS: 00\n\nSCORE: 0000", Text("levelFailedLabel"));
 		Assert.Empty(EnemyManager.Instance.enemies);
@@ -115,7 +118,10 @@ public class RuleTests : Play {
 		OpenLevel("LevelThreeButton_OnClick");
 		Do("press GamePopupControl LoadPowerupTutorial", "press GamePopupControl LoadPowerupTutorial", "press GamePopupControl StartGame", "wait 4");
 		ShootFirstJet();
+		Do("wait 2");
+		EnemyManager.Instance.OnPauseGame();
 		Do("wait 180");
+		Assert.Equal("00:00", Text("timeLabel"));
 		Assert.True(Shown("gameCompletePanel"));
 		Assert.Equal("# of KILLS: 01\n\nSCORE: 0100", Text("levelCompleteLabel"));
 		Assert.Equal("CADET", Text("levelCompleteRankTextLabel"));
