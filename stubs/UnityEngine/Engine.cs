@@ -95,8 +95,8 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			Time.frameCount++;
-			foreach (MonoBehaviour mb in Live()) {
-				if (!mb.started) {
+			foreach (MonoBehaviour mb in behaviours.ToArray()) {
+				if (!mb.started && Runs(mb)) {
 					mb.started = true;
 					Call(mb, "Start", null);
 				}
@@ -117,14 +117,14 @@ namespace UnityEngine {
 			Time.realtimeSinceStartup += Time.frame;
 		}
 
-		// Scripts that are awake, enabled and on an active object in the scene.
-		static MonoBehaviour[] Live() {
-			return behaviours.Where(mb => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy).ToArray();
+		// Only enabled scripts on active objects run.
+		static bool Runs(MonoBehaviour mb) {
+			return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 		}
 
 		static void Send(string message) {
 			foreach (MonoBehaviour mb in behaviours.ToArray()) {
-				if (mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message, null);
+				if (mb.started && Runs(mb)) Call(mb, message, null);
 			}
 		}
 
