@@ -373,7 +373,7 @@ public static class Scenes {
 
 	static Joystick Stick(string name, GameObject joysticks, Rect inset) {
 		GameObject go = Obj(name, joysticks.transform);
-		go.AddComponent<GUITexture>().texture = Tex("joystick");
+		go.AddComponent<GUITexture>();
 		ResizeGuiTexture resize = go.AddComponent<ResizeGuiTexture>();
 		resize.originalScreenWidth = 960;
 		resize.originalScreenHeight = 640;
