@@ -203,6 +203,10 @@ public class JobTests : Play {
 
 		Do("press ClickHandlerHUD OnClick_RETRY");
 		Assert.True(Shown("activePanel") && Shown("dragDropItemArray0") && !Shown("endPanel"));
+		Do("wait 1");
+		for (int i = 0; i < 10; i++) Do("drag dragDropItemArray" + i + " dropAreaArray" + i, "wait 2.1");
+		Assert.True(Shown("endLabel"));
+		Assert.Equal("Longest Streak: 10\n\nTotal misses: 0", Text("endLabel"));
 		Do("press ClickHandlerHUD OnClick_HUDFROMTEST");
 		Assert.True(Shown("hudFamPanel") && !Shown("hudTestPanel"));
 	}

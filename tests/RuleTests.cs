@@ -106,6 +106,7 @@ public class RuleTests : Play {
 		Assert.Equal(countdown, Get<UILabel>("timeLabel").text);
 		Assert.DoesNotContain(Host.Screen(), line => line.StartsWith("radar blip"));
 		Do("press GamePopupControl OnUnpauseGame");
+		Assert.False(Shown("enemyDestroyedLabel") || Shown("missileReloadLabel"));
 		EnemyManager.Instance.OnPauseGame();
 		Do("wait 180");
 		Assert.Equal("00:00", Text("timeLabel"));

@@ -1,12 +1,9 @@
-// Stand-in for NGUI's NGUITools: activating a whole tree, giving a widget a collider and playing interface sounds.
+// Stand-in for NGUI's NGUITools: activating an object, giving a widget a collider and playing interface sounds.
 using UnityEngine;
 
 public static class NGUITools {
-	// Sets go and every object under it, deepest first, so a tree being shown wakes at once.
+	// Sets go's own state only; what lies under it follows through activeInHierarchy.
 	public static void SetActive(GameObject go, bool state) {
-		foreach (Transform child in go.transform) {
-			SetActive(child.gameObject, state);
-		}
 		go.SetActive(state);
 	}
 
