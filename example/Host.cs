@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 // Does what Unity's player does: loads the scenes that Scenes builds, runs the frames and hands the user's input to the scripts.
@@ -105,10 +106,11 @@ public static class Host {
 		Print("unknown command: " + line.Trim());
 	}
 
-	// What the player's screen shows: the scene, each active widget, the radar's blips and the audio playing.
+	// What the player's screen shows: the scene, each active widget with its tint, each locked button, the radar's blips, the audio playing and the last sound effects.
 	public static List<string> Screen() {
 		List<string> lines = new List<string> { Application.loadedLevelName };
 		List<string> audio = new List<string>();
+		List<string> sounds = new List<string>();
 		Radar radar = null;
 		foreach (GameObject go in Engine.Objects) {
 			if (!go.activeInHierarchy) {
@@ -120,26 +122,38 @@ public static class Host {
 			UISprite sprite = go.GetComponent<UISprite>();
 			UITexture texture = go.GetComponent<UITexture>();
 			AudioSource source = go.GetComponent<AudioSource>();
+			UIWidget widget = go.GetComponent<UIWidget>();
+			UIImageButton button = go.GetComponent<UIImageButton>();
+			string tint = "";
+			if (widget != null && !widget.color.Equals(Color.white)) {
+				tint = " colour " + F(widget.color.r) + " " + F(widget.color.g) + " " + F(widget.color.b) + " " + F(widget.color.a);
+			}
 			if (panel != null) {
 				lines.Add(go.name + ": panel alpha " + F(panel.alpha));
 			}
 			if (label != null) {
-				lines.Add(go.name + ": \"" + (label.text ?? "").Replace("\n", "\\n") + "\"");
+				lines.Add(go.name + ": \"" + (label.text ?? "").Replace("\n", "\\n") + "\"" + tint);
 			}
 			if (slider != null) {
 				lines.Add(go.name + ": slider " + F(slider.value));
 			}
 			if (sprite != null) {
-				lines.Add(go.name + ": sprite " + sprite.spriteName);
+				lines.Add(go.name + ": sprite " + sprite.spriteName + tint);
 			}
 			if (texture != null) {
-				lines.Add(go.name + ": texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none"));
+				lines.Add(go.name + ": texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none") + tint);
+			}
+			if (button != null && !button.isEnabled) {
+				lines.Add(go.name + ": button off");
 			}
 			if (go.GetComponent<Radar>() != null) {
 				radar = go.GetComponent<Radar>();
 			}
 			if (source != null && source.isPlaying) {
 				audio.Add("audio " + go.name + ": " + (source.clip != null ? source.clip.name : "none") + " at " + F(source.volume));
+			}
+			if (source != null && source.lastOneShot != null) {
+				sounds.Add("sound " + go.name + ": " + source.lastOneShot.name + " at " + F(source.lastOneShotVolume));
 			}
 		}
 		if (radar != null) {
@@ -150,6 +164,7 @@ public static class Host {
 			}
 		}
 		lines.AddRange(audio);
+		lines.AddRange(sounds);
 		return lines;
 	}
 
@@ -163,9 +178,10 @@ public static class Host {
 	}
 
 	static GameObject Find(string name) {
-		GameObject go = GameObject.Find(name);
+		// An active object so named, else a hidden one, as a button reaches its target either way.
+		GameObject go = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name);
 		if (go == null) {
-			Print("no active object " + name);
+			Print("no object " + name);
 		}
 		return go;
 	}

@@ -277,10 +277,9 @@ public static class Scenes {
 		lesson.uilabel = Label("uilabel", famPanel, "");
 		lesson.uistretch = lesson.uilabel.gameObject.AddComponent<UIStretch>();
 		lesson.typewriterEffect = lesson.uilabel.gameObject.AddComponent<TypewriterEffect>();
-		lesson.typewriterEffect.mText = "Tap a symbol to learn what it shows.";
-		// The symbol texts are the intro texts too: each clears a while after it is typed.
-		lesson.uilabelIntro = lesson.uilabel;
-		lesson.typewriterEffectIntro = lesson.typewriterEffect;
+		lesson.uilabelIntro = Label("uilabelIntro", famPanel, "");
+		lesson.typewriterEffectIntro = lesson.uilabelIntro.gameObject.AddComponent<TypewriterEffect>();
+		lesson.typewriterEffectIntro.mText = "Tap a symbol to learn what it shows.";
 		lesson.arrow = Sprite("arrow", famPanel, "arrow").gameObject;
 		lesson.arrow.SetActive(false);
 

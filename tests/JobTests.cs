@@ -56,7 +56,9 @@ public class JobTests : Play {
 		Assert.Contains("rankSprites0: sprite rank3", screen);
 		Assert.False(Shown("startLabels0"));
 		Assert.True(Shown("startLabels1") && !Shown("highscoreLabels1"));
-		Assert.False(Get<UIImageButton>("buttons2").isEnabled || Shown("startLabels2"));
+		Assert.Contains("buttons2: button off", screen);
+		Assert.DoesNotContain("buttons1: button off", screen);
+		Assert.False(Shown("startLabels2"));
 		Assert.False(Shown("introLabel"));
 
 		Do("press LevelSelectController LevelTwoButton_OnClick");
@@ -103,7 +105,7 @@ public class JobTests : Play {
 		Do("wait 0.1");
 		Assert.True(jet.GetComponent<Enemy>().lockedOnTarget);
 		Assert.True(jet.GetComponent<Enemy>().leftGun.emit);
-		Assert.Equal("gunSound", jet.audio.lastOneShot.name);
+		Assert.Contains("sound " + jet.name + ": gunSound at 1.00", Host.Screen());
 
 		ShootFirstJet();
 		Assert.Equal(1, Player.Instance.EnemiesDowned);
@@ -163,19 +165,22 @@ public class JobTests : Play {
 		Do("press ClickHandlerHOME OnClick_HUD", "wait 4");
 		Assert.True(Shown("IntroPanel"));
 		Assert.False(Shown("plane") || Shown("cockpit") || Shown("animCam"));
-		Do("press ClickHandlerHUD OnClick_NEXT", "press ClickHandlerHUD OnClick_PITCHLADDER", "wait 0.2");
+		Do("press ClickHandlerHUD OnClick_NEXT", "wait 0.5");
+		Assert.StartsWith("Tap a symbol", Text("uilabelIntro"));
+		Do("press ClickHandlerHUD OnClick_PITCHLADDER", "wait 0.2");
 		Assert.Equal("pitchladder", Get<UITexture>("uitexture").mainTexture.name);
 		Assert.StartsWith("PITCH LADDER", Text("uilabel"));
 		Assert.True(Get<TypewriterEffect>("uilabel").isWriting);
-		Assert.Equal(Color.gray, Get<UISprite>("buttonAreaArray0").color);
+		Assert.Contains("buttonAreaArray0: sprite area colour 0.50 0.50 0.50 1.00", Host.Screen());
+		Do("wait 6");
+		Assert.EndsWith("artificial horizon.", Text("uilabel"));
+		Assert.Equal("", Text("uilabelIntro"));
 
 		foreach (string key in new[] { "FLIGHTPATH", "LOADFACTOR", "AIRSPEED", "MACH", "HEADING", "BANKANGLE", "ALTITUDE", "RADIO" }) Do("press ClickHandlerHUD OnClick_" + key);
 		Do("press HUDManager ShowButtons");
 		Assert.False(Shown("arrow") || Shown("buttonObjectArray9"));
 		Do("press ClickHandlerHUD OnClick_NAVIGATION", "wait 1");
 		Assert.Equal("NAVIGATION \nSteering between checkpoints.", Text("uilabel"));
-		Do("wait 3");
-		Assert.Equal("", Text("uilabel"));
 		Do("press HUDManager ShowButtons");
 		Assert.True(Shown("arrow") && Shown("buttonObjectArray9"));
 	}
@@ -226,6 +231,8 @@ public class JobTests : Play {
 	public void TheScenesHelperPartsDoTheirWork() {
 		Do("press EnableDisable Disable");
 		Assert.False(Shown("musicVolumeSlider"));
+		Do("press EnableDisable Enable");
+		Assert.True(Shown("musicVolumeSlider"));
 		Assert.Equal("TOP GUN", Rank.TopGun.toDescription());
 		Assert.Equal("rank1", Rank.Cadet.toSpriteString());
 

@@ -108,10 +108,14 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastOneShot { get; private set; }
+		public float lastOneShotVolume { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip, float volumeScale) {
+			lastOneShot = clip;
+			lastOneShotVolume = volumeScale;
+		}
 	}
 
 	public class ParticleEmitter : Component {
