@@ -143,6 +143,12 @@ public class GameController : MonoBehaviour {
 	}
 	
 	public void GameWin() {
+		// A win counts once, while the level runs. Its clock stops there, so the rank shown after the
+		// delay is the one saved.
+		if (!_updateGameController) {
+			return;
+		}
+		_updateGameController = false;
 		// Progress is saved before the win display is delayed, so leaving during the delay does
 		// not lose it.
 		AppManager.Instance.SaveData(LevelNumber, Player.Instance.Score, toRank(LevelNumber, Player.Instance.Score, _elapsedTime), Player.Instance.EnemiesDowned, (int)_elapsedTime);

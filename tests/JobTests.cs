@@ -118,7 +118,13 @@ public class JobTests : Play {
 	[Fact]
 	public void DowningEveryJetWinsSavesAndUnlocksTheNextLevel() {
 		FlyLevelOne();
-		for (int i = 0; i < 5; i++) ShootFirstJet();
+		for (int i = 0; i < 3; i++) ShootFirstJet();
+		// The fourth jet flies off 450 ahead, so its missile lands after the last jet is fired at.
+		Transform player = Player.Instance.transform;
+		EnemyManager.Instance.enemies[0].transform.position = player.position + player.forward * 450;
+		EnemyManager.Instance.enemies[0].transform.rotation = player.rotation;
+		Do("stick fireJoystick 0 0", "stick fireJoystick up", "wait 2");
+		ShootFirstJet();
 		Do("wait 3.2");
 		Assert.True(Shown("levelPassedPanel"));
 		Assert.Equal("# of KILLS: 05\n\nSCORE: 0500", Text("levelPassedLabel"));
@@ -129,6 +135,9 @@ public class JobTests : Play {
 
 		Do("press GamePopupControl LoadNextLevel");
 		Assert.Equal("2", Text("levelNumberLabel"));
+		Do("press GamePopupControl StartGame", "wait 8");
+		Assert.False(Shown("levelPassedPanel"));
+		Assert.Equal(10, EnemyManager.Instance.enemies.Count);
 		Do("press GamePopupControl LoadMainMenu", "press ClickHandlerHOME OnClick_STARTGAME");
 		Assert.True(Shown("startLabels1"));
 	}
