@@ -351,8 +351,7 @@ public class Player : Character
     }
 
     /// <summary>
-    /// This divides by 100 instead of _fullHealth, so it gives 0 to 1 only while _fullHealth is
-    /// 100.
+    /// Health as a fraction of full health, from 0 to 1.
     /// </summary>
-    private float HealthNormalized { get { return _playerHealth / 100.0f; } }
+    private float HealthNormalized { get { return (float)_playerHealth / _fullHealth; } }
 }
