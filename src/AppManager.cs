@@ -25,24 +25,21 @@ public class AppManager : MonoBehaviour
 
         if(go != null)
         {
-          AppManager child = go.GetComponent<AppManager>();
-          if(child != null)
+          AppManager appManager = go.GetComponent<AppManager>();
+          if(appManager != null)
           {
-            _instance = child;
+            _instance = appManager;
           }
           else
           {
-            AppManager inst = go.AddComponent<AppManager>();
-            _instance = inst;
+            _instance = go.AddComponent<AppManager>();
           }
         }
         else
         {
           GameObject newGO = new GameObject();
           newGO.name = "AppManager";
-          AppManager appManagerNew = newGO.AddComponent<AppManager>();
-
-          _instance = appManagerNew;
+          _instance = newGO.AddComponent<AppManager>();
         }
       }
 
@@ -167,7 +164,7 @@ public class AppManager : MonoBehaviour
     }
 
     // Ranks compare by their underlying integer, so a larger enum value counts as better.
-    if((int)rank > (int)ranks[levelNumber])
+    if(rank > ranks[levelNumber])
     {
       ranks[levelNumber] = rank;
       levelInfo.Element("rank").SetValue((int)rank);
