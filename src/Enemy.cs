@@ -196,17 +196,16 @@ public class Enemy : Character {
   private Vector3 GetSeparation()
   {
     Vector3 vector = new Vector3(0f, 0f, 0f);
-    List<GameObject> targets = EnemyManager.Instance.enemies;
-    foreach(GameObject target in targets)
+    foreach(GameObject enemy in EnemyManager.Instance.enemies)
     {
-      if(gameObject.GetInstanceID() != target.GetInstanceID())
+      if(gameObject.GetInstanceID() != enemy.GetInstanceID())
       {
-        float distance = Vector3.Distance(target.transform.position, gameObject.transform.position);
+        float distance = Vector3.Distance(enemy.transform.position, gameObject.transform.position);
         if(distance < separationRadius)
         {
           // Push from each nearby jet grows as distance shrinks, e.g. radius 100 at distance 25
           // gives 4 times the unit push.
-          vector += Vector3.Normalize(gameObject.transform.position - target.transform.position) * (separationRadius / distance);
+          vector += Vector3.Normalize(gameObject.transform.position - enemy.transform.position) * (separationRadius / distance);
         } 
       }
     }
