@@ -167,10 +167,10 @@ public class HUDTestManager : MonoBehaviour {
 			Button newButtonPosition = buttonPositions[UnityEngine.Random.Range(0,buttonPositions.Count)];
 			buttonPositions.Remove(newButtonPosition);
 			
-			GameObject go2 = go.transform.FindChild("Label").gameObject;
-			go2.GetComponent<UILabel>().pivot = newButtonPosition.labelPivot;
-			go2.GetComponent<UIAnchor>().side = newButtonPosition.side;
-			go2.GetComponent<UIAnchor>().relativeOffset = newButtonPosition.labelOffset;
+			GameObject labelGO = go.transform.FindChild("Label").gameObject;
+			labelGO.GetComponent<UILabel>().pivot = newButtonPosition.labelPivot;
+			labelGO.GetComponent<UIAnchor>().side = newButtonPosition.side;
+			labelGO.GetComponent<UIAnchor>().relativeOffset = newButtonPosition.labelOffset;
 			go.GetComponent<UISprite>().spriteName = newButtonPosition.spriteName;
 			go.GetComponent<UIAnchor>().side = newButtonPosition.side;
 			go.GetComponent<UIAnchor>().relativeOffset = newButtonPosition.buttonOffset;
